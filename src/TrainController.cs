@@ -91,6 +91,11 @@ public static 	float trainVelocity;
 		}
 	}
 	
+	// Sent by Timer to the Player when time is up.
+	void GameOver(){
+		Constants.isGameOver = true;
+	}
+	
 	public void ActivateFire(){
 		Fire[0].SetActive(true);
 		Fire[1].SetActive(true);
