@@ -22,7 +22,7 @@ public class JobTests {
 		Program.Level();
 	}
 
-	static Vector3 Engine0 { get { return Program.train.TrainParts[0].position; } }
+	static Vector3 EnginePosition { get { return Program.train.TrainParts[0].position; } }
 
 	static void Click (string menu, string button) {
 		GameObject clicked = Program.Menu(menu, button)[0];
@@ -52,10 +52,10 @@ public class JobTests {
 		Engine.Play(400);
 		Assert.Equal(5, Program.train.waypointsArray.Count);
 		Assert.Equal(new[] { 5, 4, 4 }, Program.train.counter);
-		Assert.True(Vector3.Distance(Engine0, new Vector3(0, 0, 50)) < 0.5f);
-		Vector3 stopped = Engine0;
+		Assert.True(Vector3.Distance(EnginePosition, new Vector3(0, 0, 50)) < 0.5f);
+		Vector3 stopped = EnginePosition;
 		Engine.Play(10);
-		Assert.Equal(stopped, Engine0);
+		Assert.Equal(stopped, EnginePosition);
 	}
 
 	[Fact]
@@ -85,10 +85,10 @@ public class JobTests {
 		Assert.Equal("00:00:00", Program.timerLabel.text);
 		Assert.Equal(1, Constants.gameOverReason);
 		Assert.True(Constants.isGameOver);
-		Vector3 stopped = Engine0;
+		Vector3 stopped = EnginePosition;
 		Assert.True(stopped.z < 45);
 		Engine.Play(10);
-		Assert.Equal(stopped, Engine0);
+		Assert.Equal(stopped, EnginePosition);
 	}
 
 	[Fact]
