@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Xml.Serialization;
 
 /// <summary>
 /// Only holds settings for waypoint creation; it has no runtime behaviour.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 public class TrainController : MonoBehaviour {
 	
 	public Transform[] waypoints;
