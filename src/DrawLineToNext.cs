@@ -8,18 +8,17 @@ public class DrawLineToNext : MonoBehaviour {
 	public void OnDrawGizmos() {
 		if(!Application.isPlaying){
 			color = GetComponent<Renderer>().sharedMaterial.color;
-			string goName = name;
 			// Expects names like "Waypoint_5"; without an underscore LastIndexOf gives -1 and
 			// Substring throws.
-			var searchNameT = goName.LastIndexOf("_");
-			var before = goName.Substring(0,searchNameT);
-			var after = goName.Substring(searchNameT+1);
+			var searchNameT = name.LastIndexOf("_");
+			var before = name.Substring(0,searchNameT);
+			var after = name.Substring(searchNameT+1);
 			int afterNameInt = 0;
 			if (int.TryParse(after, out afterNameInt)){
 				afterNameInt++;
 				string nextObjName = before+"_"+afterNameInt;
 
-				Transform nextObj = gameObject.transform.parent.FindChild(nextObjName);
+				Transform nextObj = transform.parent.FindChild(nextObjName);
 				if(nextObj != null){
 					if(show){
 						// The next waypoint takes this one's shared material colour, which changes
@@ -27,7 +26,7 @@ public class DrawLineToNext : MonoBehaviour {
 						nextObj.GetComponent<Renderer>().sharedMaterial.color = GetComponent<Renderer>().sharedMaterial.color;
 						Debug.DrawLine(transform.position, nextObj.position,color);
 					}
-					DrawLineToNext nextObjdl = nextObj.gameObject.GetComponent<DrawLineToNext>();
+					DrawLineToNext nextObjdl = nextObj.GetComponent<DrawLineToNext>();
 					if(nextObjdl!=null){
 						// Passing show along makes one enabled waypoint enable the rest of the
 						// chain on later gizmo draws.

@@ -26,10 +26,9 @@ public class Timer : MonoBehaviour {
 			// Time is up below one second left, since the display floors to whole seconds.
 			if(GameStartTime<1f){
 
-				GameObject.FindGameObjectWithTag("Player").gameObject.SendMessage("GameOver");
+				GameObject.FindGameObjectWithTag("Player").SendMessage("GameOver");
 
-				string textTime = string.Format("{0:00}:{1:00}:{2:00}",0,0,0);
-				timerLabel.GetComponent<UILabel>().text= textTime;			
+				timerLabel.text= "00:00:00";			
 
 				Constants.gameOverReason = 1;
 				isTimeUp = true;

@@ -49,8 +49,8 @@ public static 	float trainVelocity;
 		
 		// The cars face fixed child points of the part ahead (children 3 and 1), which keeps them
 		// coupled along curves.
-		TrainParts[1].LookAt(TrainParts[0].GetChild(3).transform);
-		TrainParts[2].LookAt(TrainParts[1].GetChild(1).transform);
+		TrainParts[1].LookAt(TrainParts[0].GetChild(3));
+		TrainParts[2].LookAt(TrainParts[1].GetChild(1));
 		
 		
 			// Speed eases towards accelInput at a rate of 0.5 per second, so acceleration and
