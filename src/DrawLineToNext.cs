@@ -10,9 +10,9 @@ public class DrawLineToNext : MonoBehaviour {
 			color = GetComponent<Renderer>().sharedMaterial.color;
 			// Expects names like "Waypoint_5"; without an underscore LastIndexOf gives -1 and
 			// Substring throws.
-			var searchNameT = name.LastIndexOf("_");
-			var before = name.Substring(0,searchNameT);
-			var after = name.Substring(searchNameT+1);
+			var underscoreIndex = name.LastIndexOf("_");
+			var before = name.Substring(0,underscoreIndex);
+			var after = name.Substring(underscoreIndex+1);
 			int afterNameInt = 0;
 			if (int.TryParse(after, out afterNameInt)){
 				afterNameInt++;
@@ -26,11 +26,11 @@ public class DrawLineToNext : MonoBehaviour {
 						nextObj.GetComponent<Renderer>().sharedMaterial.color = GetComponent<Renderer>().sharedMaterial.color;
 						Debug.DrawLine(transform.position, nextObj.position,color);
 					}
-					DrawLineToNext nextObjdl = nextObj.GetComponent<DrawLineToNext>();
-					if(nextObjdl!=null){
+					DrawLineToNext nextDrawLine = nextObj.GetComponent<DrawLineToNext>();
+					if(nextDrawLine!=null){
 						// Passing show along makes one enabled waypoint enable the rest of the
 						// chain on later gizmo draws.
-						nextObjdl.show = show;
+						nextDrawLine.show = show;
 					}
 				}
 			}

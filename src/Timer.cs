@@ -2,7 +2,7 @@ using UnityEngine;
 public class Timer : MonoBehaviour {
 
 	public UILabel timerLabel;
-		public float GameStartTime;
+		public float remainingTime;
 	private float minutes;
 	private float seconds;
 	private float fraction;
@@ -24,7 +24,7 @@ public class Timer : MonoBehaviour {
 			CountDown();
 
 			// Time is up below one second left, since the display floors to whole seconds.
-			if(GameStartTime<1f){
+			if(remainingTime<1f){
 
 				GameObject.FindGameObjectWithTag("Player").SendMessage("GameOver");
 
@@ -39,11 +39,11 @@ public class Timer : MonoBehaviour {
 	void CountDown(){
 		// Remaining time = level time minus time since load; Abs makes it grow again past zero, so
 		// the isTimeUp flag is what stops the countdown.
-		GameStartTime = Mathf.Abs( Time.timeSinceLevelLoad - currentLevelTime);
-		minutes = Mathf.FloorToInt(GameStartTime/60);
-		seconds = Mathf.FloorToInt(GameStartTime%60);
+		remainingTime = Mathf.Abs( Time.timeSinceLevelLoad - currentLevelTime);
+		minutes = Mathf.FloorToInt(remainingTime/60);
+		seconds = Mathf.FloorToInt(remainingTime%60);
 		// Hundredths of a second, e.g. 12.347 gives 34.
-		fraction = Mathf.FloorToInt(GameStartTime*100 %100);
+		fraction = Mathf.FloorToInt(remainingTime*100 %100);
 
 		
 
