@@ -7,11 +7,11 @@ using Xunit;
 // The engine's state is static, so the tests take turns.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class GameTests {
 	StringWriter log = new StringWriter();
 
 	// Each test loads level 1 of scene 1 as the example does.
-	public JobTests () {
+	public GameTests () {
 		Console.SetOut(log);
 		Application.isPlaying = false;
 		Time.timeScale = 1;
